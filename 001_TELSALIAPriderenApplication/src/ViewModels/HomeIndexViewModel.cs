@@ -1,0 +1,28 @@
+using TELSALIA.Prideren.Application.Classes;
+using TELSALIA.Prideren.Application.Data;
+using TELSALIA.Prideren.Application.Properties;
+using TELSALIA.Data.Prideren.Http;
+using TELSALIA.Data.Prideren.Models;
+using TELSALIA.Core.Forms.Services;
+using TELSALIA.Core.Forms.ViewModels;
+using System.Windows.Input;
+using VD.Library;
+using TELSALIA.Library.Classes;
+using TELSALIA.Data.Prideren.Http.Parameters;
+using TELSALIA.Core.Forms.Forms;
+
+namespace TELSALIA.Prideren.Application.ViewModels {
+	public class HomeIndexViewModel : BaseViewModel<HomeIndexViewModel> {
+		public ObservableCollection<ListViewItem> Items { get; set; }
+		
+		public HomeIndexViewModel() {
+			// Created once here. Fill it in place, since the setter raises no notification. The
+			// commands start null until assigned.
+			Items = new ObservableCollection<ListViewItem>();
+		}
+		
+		public ICommand AboutCommand { get; set; }
+		public ICommand RefreshCommand { get; set; }
+		public ICommand ItemSelectedCommand { get; set; }
+	}
+}

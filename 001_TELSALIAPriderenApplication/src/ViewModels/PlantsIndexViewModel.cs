@@ -1,0 +1,31 @@
+using TELSALIA.Library.Classes;
+using TELSALIA.Library.Classes.Filter;
+using System.Windows.Input;
+using VD.Library;
+
+namespace TELSALIA.Prideren.Application.ViewModels {
+	/// <summary>
+	/// Viewmodel for Plants Overview
+	/// </summary>
+	public class PlantsIndexViewModel : BaseViewModel<PlantsIndexViewModel> {
+		/// <summary>
+		/// Get or Set Searchfilter
+		/// </summary>
+		public SearchFilter Filter { get; set; }
+
+		public PlantsIndexViewModel() {
+			// SearchCommand stays null until assigned from outside. Filter is not created here and
+			// also starts null.
+			this.SearchCommand = null;
+		}
+
+		/// <summary>
+		/// Command for searching
+		/// </summary>
+		public ICommand SearchCommand { get; set; }
+		/// <summary>
+		/// Command for Facett Page
+		/// </summary>
+		public ICommand FacettCommand { get; set; }
+	}
+}

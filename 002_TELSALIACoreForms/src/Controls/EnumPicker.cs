@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xamarin.Forms;
+using SELTARIX.Library;
+
+namespace TELSALIA.Core.Forms.Controls
+{
+    public class EnumPicker : Picker
+    {
+        public EnumPicker()
+        {
+
+            this.SelectedIndexChanged 
+                += new EventHandler((sender, args)=> {
+                    // An index of -1 means nothing is chosen, so the bound value is cleared rather
+                    // than left stale.
+                    if (SelectedIndex == -1)
+                    {
+                        EnumSelected = null;
+                    }
+                    else
+                    {
+                        EnumSelected = ItemsSource.Cast<object>().ElementAt(SelectedIndex);
+                    }
+                });
+        }
+        public static readonly BindableProperty enumSourceProperty = BindableProperty.Create("EnumSource", typeof(IList<object>), typeof(EnumPicker), null, BindingMode.TwoWay, propertyChanged: OnEnumSourcePropertyChanged);
+        public static readonly BindableProperty defaultProperty = BindableProperty.Create("Default", typeof(object), typeof(EnumPicker), null, BindingMode.TwoWay);
+        public static readonly BindableProperty EnumSelectedProperty = BindableProperty.Create("EnumSelected", typeof(object), typeof(EnumPicker), null, BindingMode.TwoWay);
+
+        public IList<object> EnumSource
+        {
+            get { return (IList<object>)GetValue(enumSourceProperty); }
+            set { SetValue(enumSourceProperty, value); }
+        }
+
+        public object Default
+        {
+            get { return GetValue(defaultProperty); ; }
+            set { SetValue(defaultProperty, value); }
+        }
+
+        public object EnumSelected
+        {
+            get { return GetValue(EnumSelectedProperty); }
+            set { SetValue(EnumSelectedProperty, value); }
+        }
+
+        private static void OnEnumSourcePropertyChanged(BindableObject bindable, object oldValue, object newValue)
+        {
+            var picker = bindable as EnumPicker;
+            if (picker == null) return;
+            if (newValue == null) return;
+            // The source must be a non-empty List<object>. Only its first element's type is read.
+            var itemsADD = ((List<object>)newValue).First().GetType();
+            // Every value of that enum type is listed by description, including values absent from
+            // the source.
+            var Items = Enum.GetValues(itemsADD).Cast<Enum>().Select(item=>Enums.GetDescription(item));
+            foreach (var item in Items)
+                picker.Items.Add(item);
+            // Default must be an Enum. If its description is not listed, IndexOf gives -1 and
+            // nothing is preselected.
+            picker.SelectedIndex = picker.Items.IndexOf(Enums.GetDescription(((Enum)picker.Default)));            
+         }
+    }
+}
