@@ -1,6 +1,6 @@
 using System;
 using TELSALIA.Library.Interfaces;
-using SELTARIX.Library;
+using TELSALIA.Library;
 using TELSALIA.Core.Forms.ViewModels;
 using SELTARIX.Locale;
 using TELSALIA.Data.CMS.Exceptions;

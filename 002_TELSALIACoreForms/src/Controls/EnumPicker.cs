@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
-using SELTARIX.Library;
+using TELSALIA.Library;
 
 namespace TELSALIA.Core.Forms.Controls
 {

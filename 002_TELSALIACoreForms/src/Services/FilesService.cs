@@ -3,7 +3,7 @@ namespace TELSALIA.Core.Forms.Services
 	using System;
 	using System.IO;
 
-	using VD.Library.Services;
+	using TELSALIA.Library.Services;
 
 	public class FilesService : IFilesService
 	{

@@ -3,7 +3,7 @@ namespace TELSALIA.Core.Forms.ViewModels
 	using System;
 	using System.Linq.Expressions;
 
-	using VD.Locale;
+	using SELTARIX.Locale;
 
 	/// <summary>
 	/// Each Add method appends one constraint and returns this collection, so calls can be chained

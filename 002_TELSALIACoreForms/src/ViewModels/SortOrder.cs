@@ -1,4 +1,4 @@
-using SELTARIX.Locale.Texts;
+using System.ComponentModel;
 
 namespace TELSALIA.Core.Forms.ViewModels
 {

@@ -1,0 +1,7 @@
+namespace TELSALIA.Library.Interfaces
+{
+	public interface IApp
+	{
+		IKernel Kernel { get; }
+	}
+}

@@ -1,0 +1,6 @@
+namespace TELSALIA.Library.Services
+{
+	public interface IFilesService
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace TELSALIA.Core.Forms.Models
+{
+	public class GeoCoords
+	{
+	}
+}

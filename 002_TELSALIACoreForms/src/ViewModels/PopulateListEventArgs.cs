@@ -1,0 +1,9 @@
+using System;
+
+namespace TELSALIA.Core.Forms.ViewModels
+{
+	public class PopulateListEventArgs<T> : EventArgs
+		where T : class
+	{
+	}
+}
