@@ -60,7 +60,7 @@ namespace TELSALIA.Core.Forms.Services
 				await ReplaceRoot(pageFunc, animated);
 				return;
 			}
-			var index = stack.IndexOf(target);
+			var index = stack.ToList().IndexOf(target);
 			while (XamarinFormsNavigation.NavigationStack.Count > index + 2) XamarinFormsNavigation.RemovePage(XamarinFormsNavigation.NavigationStack[index + 1]);
 			if (XamarinFormsNavigation.NavigationStack.Count > index + 1) await XamarinFormsNavigation.PopAsync(animated);
 			changed();
