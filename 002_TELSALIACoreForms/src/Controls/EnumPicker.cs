@@ -21,7 +21,7 @@ namespace TELSALIA.Core.Forms.Controls
                     }
                     else
                     {
-                        EnumSelected = ItemsSource.Cast<object>().ElementAt(SelectedIndex);
+                        EnumSelected = Enum.GetValues(EnumSource.First().GetType()).Cast<object>().ElementAt(SelectedIndex);
                     }
                 });
         }
