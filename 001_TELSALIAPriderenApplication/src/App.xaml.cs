@@ -1,19 +1,23 @@
 using System;
 using TELSALIA.Core.Forms.Classes;
 using TELSALIA.Core.Forms.Controllers;
-using GS.Library.Interfaces;
+using TELSALIA.Core.Forms.Modules;
+using TELSALIA.Library.Interfaces;
 using Ninject;
 using Xamarin.Forms;
 using TELSALIA.Prideren.Application.Modules;
 using TELSALIA.Prideren.Application.Interfaces;
-using GS.Data.Prideren.Interfaces;
+using TELSALIA.Data.Prideren.Interfaces;
 using Microsoft.Azure.Mobile.Analytics;
 using Microsoft.Azure.Mobile.Crashes;
 using Microsoft.Azure.Mobile;
 using TELSALIA.Prideren.Application.Controllers;
 using TELSALIA.Prideren.Application.ViewModels;
-using GS.Library;
+using TELSALIA.Library;
 using Ninject.Modules;
+using Ninject.Parameters;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace TELSALIA.Prideren.Application
 {
@@ -25,7 +29,7 @@ namespace TELSALIA.Prideren.Application
         /// <summary>
         /// IoC kernel.
         /// </summary>
-        public GS.Library.Interfaces.IKernel Kernel { get; set; }
+        public TELSALIA.Library.Interfaces.IKernel Kernel { get; set; }
 
         /// <summary>
         /// Dpi along the X (landscape) axis.
@@ -49,12 +53,12 @@ namespace TELSALIA.Prideren.Application
             DpiX = dpix;
             DpiY = dpiy;
             // Maps a controller and view name to a type, e.g. "Account" and "Login" give
-            // GS.Prideren.Application.Views.Account.Login. Type.GetType with a name that is not
+            // TELSALIA.Prideren.Application.Views.Account.Login. Type.GetType with a name that is not
             // assembly-qualified searches only the calling assembly and mscorlib, and returns null
             // when nothing matches.
-            ViewEngine.Resolvers.Add((string controller, string view) => { return Type.GetType(string.Format("GS.Prideren.Application.Views.{0}.{1}", controller, view)); });
+            ViewEngine.Resolvers.Add((string controller, string view) => { return Type.GetType(string.Format("TELSALIA.Prideren.Application.Views.{0}.{1}", controller, view)); });
 
-            GS.Library.App.Current = this;
+            TELSALIA.Library.App.Current = this;
             StandardKernel standardKernel = new StandardKernel(
                     new CoreModule(),
                     new CMSModule());
@@ -110,7 +114,7 @@ namespace TELSALIA.Prideren.Application
         /// As Ninject kernel is a platform independent library and it doesn't know pretty much anything
         /// about the platform it needs to work on, application must wrap up it inside.
         /// </summary>
-        public class NinjectKernel : GS.Library.Interfaces.IKernel
+        public class NinjectKernel : TELSALIA.Library.Interfaces.IKernel
         {
             /// <summary>
             /// Ninject native kernel.
@@ -136,6 +140,15 @@ namespace TELSALIA.Prideren.Application
             {
                 // Ninject throws an ActivationException when T cannot be resolved.
                 return kernel.Get<T>();
+            }
+
+            /// <summary>
+            /// Returns the instance of the binding named name, handing arguments to its
+            /// constructor by parameter name.
+            /// </summary>
+            public T Get<T>(string name, Dictionary<string, object> arguments)
+            {
+                return kernel.Get<T>(name, arguments.Select(m => new ConstructorArgument(m.Key, m.Value)).ToArray());
             }
         }
     }

@@ -297,6 +297,9 @@ namespace TELSALIA.Phone
 					var list = lists[numbers[0] - 1];
 					if (list.TemplatedItems.Count > 0) ((IListViewController)list).SendCellAppearing(list.TemplatedItems[list.TemplatedItems.Count - 1]);
 					break;
+				case "scan":
+					((IElementController)Visible).Descendants().OfType<ZXing.Net.Mobile.Forms.ZXingScannerView>().FirstOrDefault()?.Read(argument);
+					break;
 				case "hold":
 					((IMenuItemController)cells[numbers[0]].ContextActions[numbers[1] - 1]).Activate();
 					break;

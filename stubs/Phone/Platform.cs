@@ -165,7 +165,7 @@ namespace TELSALIA.Phone
 
 		public IIsolatedStorageFile GetUserStoreForApplication()
 		{
-			throw new NotSupportedException();
+			return new Storage(Path.Combine(Path.GetTempPath(), "TELSALIA.Phone.Storage"));
 		}
 
 		public void OpenUriAction(Uri uri)
@@ -207,6 +207,29 @@ namespace TELSALIA.Phone
 		{
 			timer?.Dispose();
 		}
+	}
+
+	/// <summary>
+	/// The app's own files, such as Forms' cache of pictures.
+	/// </summary>
+	class Storage : IIsolatedStorageFile
+	{
+		readonly string folder;
+
+		public Storage(string folder)
+		{
+			this.folder = folder;
+			Directory.CreateDirectory(folder);
+		}
+
+		string full(string path) => Path.Combine(folder, path);
+
+		public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(full(path)));
+		public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(full(path)));
+		public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(full(path)));
+		public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(full(path))));
+		public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => Task.FromResult<Stream>(File.Open(full(path), mode, access));
+		public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(File.Open(full(path), mode, access, share));
 	}
 
 	class PhoneDeviceInfo : DeviceInfo

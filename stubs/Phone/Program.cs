@@ -1,5 +1,8 @@
-// Stand-in for the phone: starts the app, prints its screen as text and takes taps as typed lines.
+// Stand-in for the phone: starts the app against the server given by --endpoint, prints its screen
+// as text and takes taps as typed lines (see README.md).
 using System;
+using System.Linq;
+using Plugin.Settings;
 
 namespace TELSALIA.Phone
 {
@@ -7,10 +10,12 @@ namespace TELSALIA.Phone
 	{
 		public static void Main(string[] args)
 		{
+			var endpoint = args.SkipWhile(m => m != "--endpoint").Skip(1).FirstOrDefault();
+			if (endpoint != null) CrossSettings.Current.AddOrUpdateValue("Endpoint", endpoint);
 			using (var phone = new Phone())
 			{
 				phone.Services.UriOpened = uri => Console.WriteLine("-> opens " + uri);
-				phone.Start(() => new GS_Core.Forms.Std.App());
+				phone.Start(() => new TELSALIA.Prideren.Application.App(480, 480, new PhoneModule()));
 				do
 				{
 					phone.Loop.Settle();

@@ -5,7 +5,6 @@ using TELSALIA.Prideren.Application.ViewModels;
 using Xamarin.Forms;
 using TELSALIA.Prideren.Application.Interfaces;
 using TELSALIA.Data.Prideren.Interfaces;
-using TELSALIA.Data.Prideren.Repositories;
 using TELSALIA.Prideren.Application.Controllers;
 using TELSALIA.Core.Forms.Controllers;
 using System.Threading.Tasks;

@@ -4,11 +4,9 @@ using TELSALIA.Data.Prideren.Models;
 using TELSALIA.Prideren.Application.ViewModels;
 
 using TELSALIA.Library.Classes;
-using TELSALIA.Data.Prideren.Repositories;
 using Xamarin.Forms;
 using ZXing.Net.Mobile.Forms;
 using ZXing;
-using TELSALIA.Library.Extensions;
 using System;
 
 namespace TELSALIA.Prideren.Application.Controllers

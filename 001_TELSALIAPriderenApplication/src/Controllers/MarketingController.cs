@@ -4,14 +4,13 @@ using System.Threading.Tasks;
 using TELSALIA.Core.Forms.ViewModels;
 using TELSALIA.Core.Forms.Interfaces;
 using TELSALIA.Prideren.Application.ViewModels;
-using GS.Data.Prideren.Interfaces;
-using GS.Data.Prideren.Models;
-using GS.Library.Classes;
+using TELSALIA.Data.Prideren.Interfaces;
+using TELSALIA.Data.Prideren.Models;
+using TELSALIA.Library.Classes;
 using Xamarin.Forms;
 using TELSALIA.Core.Forms.Classes;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
-using TELSALIA.Prideren.Modules;
 
 namespace TELSALIA.Prideren.Application.Controllers
 {

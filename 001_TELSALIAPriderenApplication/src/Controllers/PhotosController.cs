@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Threading.Tasks;
 using TELSALIA.Prideren.Application.ViewModels;
-using GS.Data.Prideren.Models;
+using TELSALIA.Data.Prideren.Models;
 using Xamarin.Forms;
 
 namespace TELSALIA.Prideren.Application.Controllers

@@ -8,7 +8,7 @@ using Xamarin.Forms;
 using TELSALIA.Core.Forms;
 using TELSALIA.Core.Forms.Controllers;
 using TELSALIA.Core.Forms.Services;
-using GS.Data.Prideren.Models;
+using TELSALIA.Data.Prideren.Models;
 using TELSALIA.Prideren.Application.Classes;
 using TELSALIA.Prideren.Application.ViewModels;
 using TELSALIA.Prideren.Application.Views;

@@ -5,11 +5,9 @@ using TELSALIA.Prideren.Application.ViewModels;
 using System.Threading.Tasks;
 
 using TELSALIA.Library.Classes;
-using TELSALIA.Data.Prideren.Repositories;
 using Xamarin.Forms;
 using ZXing.Net.Mobile.Forms;
 using ZXing;
-using TELSALIA.Library.Extensions;
 using System;
 using Ninject;
 

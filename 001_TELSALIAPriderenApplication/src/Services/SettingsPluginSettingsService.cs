@@ -1,5 +1,4 @@
 using TELSALIA.Prideren.Application.Interfaces;
-using TELSALIA.Data.Prideren.Http;
 using TELSALIA.Data.Prideren.Models;
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;
@@ -45,6 +44,15 @@ namespace TELSALIA.Prideren.Application.Services {
 				// LoggedIn depends only on this value being non-empty, so storing an empty token
 				// makes LoggedIn false.
 				AppSettings.AddOrUpdateValue("Token", value);
+			}
+		}
+
+		/// <summary>
+		/// Gets the server's address
+		/// </summary>
+		public string Endpoint {
+			get {
+				return AppSettings.GetValueOrDefault("Endpoint", string.Empty);
 			}
 		}
 

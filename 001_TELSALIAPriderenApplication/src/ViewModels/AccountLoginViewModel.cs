@@ -1,6 +1,5 @@
 using System.Windows.Input;
 using Xamarin.Forms;
-using TELSALIA.Core.Forms.Helpers;
 
 namespace TELSALIA.Prideren.Application.ViewModels
 {

@@ -1,8 +1,6 @@
 using Xamarin.Forms;
 using TELSALIA.Core.Forms.ViewModels;
-using TELSALIA.Library.Extensions;
 using TELSALIA.Data.Prideren.Models;
-using TELSALIA.Prideren.Application.Helpers;
 
 namespace TELSALIA.Prideren.Application.ViewModels
 {

@@ -1,4 +1,3 @@
-using TELSALIA.Core.Forms.Helpers;
 using Xamarin.Forms;
 
 namespace TELSALIA.Prideren.Application.ViewModels

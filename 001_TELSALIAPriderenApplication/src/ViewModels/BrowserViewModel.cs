@@ -1,6 +1,4 @@
-using TELSALIA.Core.Forms.Helpers;
 using Xamarin.Forms;
-using TELSALIA.Prideren.Application.Pages;
 
 namespace TELSALIA.Prideren.Application.ViewModels
 {

@@ -1,9 +1,8 @@
 using System;
 using System.Linq;
-using TELSALIA.Prideren.Application.Helpers;
 using TELSALIA.Data.Prideren.Models;
 using TELSALIA.Library.Classes;
-using SELTARIX.Library;
+using TELSALIA.Library;
 using Xamarin.Forms;
 
 namespace TELSALIA.Prideren.Application.ViewModels

@@ -1,15 +1,10 @@
 using TELSALIA.Prideren.Application.Classes;
-using TELSALIA.Prideren.Application.Data;
-using TELSALIA.Prideren.Application.Properties;
-using TELSALIA.Data.Prideren.Http;
 using TELSALIA.Data.Prideren.Models;
 using TELSALIA.Core.Forms.Services;
 using TELSALIA.Core.Forms.ViewModels;
 using System.Windows.Input;
-using VD.Library;
+using TELSALIA.Library;
 using TELSALIA.Library.Classes;
-using TELSALIA.Data.Prideren.Http.Parameters;
-using TELSALIA.Core.Forms.Forms;
 
 namespace TELSALIA.Prideren.Application.ViewModels {
 	public class HomeIndexViewModel : BaseViewModel<HomeIndexViewModel> {

@@ -1,6 +1,5 @@
 using TELSALIA.Core.Forms.ViewModels;
 using TELSALIA.Library.Classes;
-using TELSALIA.Library.Classes.Filter;
 using System.Windows.Input;
 using TELSALIA.Data.Prideren.Models;
 

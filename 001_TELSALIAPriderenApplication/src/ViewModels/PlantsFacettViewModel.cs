@@ -1,6 +1,5 @@
 using TELSALIA.Core.Forms.ViewModels;
 using TELSALIA.Library.Classes;
-using TELSALIA.Library.Classes.Filter;
 
 namespace TELSALIA.Prideren.Application.ViewModels {
 	/// <summary>

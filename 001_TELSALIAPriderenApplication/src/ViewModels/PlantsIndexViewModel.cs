@@ -1,7 +1,6 @@
 using TELSALIA.Library.Classes;
-using TELSALIA.Library.Classes.Filter;
 using System.Windows.Input;
-using VD.Library;
+using TELSALIA.Library;
 
 namespace TELSALIA.Prideren.Application.ViewModels {
 	/// <summary>

@@ -1,5 +1,5 @@
 using TELSALIA.Data.Prideren.Models;
-using VD.Library;
+using TELSALIA.Library;
 
 namespace TELSALIA.Prideren.Application.ViewModels {
 	/// <summary>

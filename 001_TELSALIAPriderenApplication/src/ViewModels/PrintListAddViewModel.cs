@@ -2,7 +2,7 @@ using TELSALIA.Prideren.Application.Classes;
 using TELSALIA.Data.Prideren.Models;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
-using VD.Library;
+using TELSALIA.Library;
 
 namespace TELSALIA.Prideren.Application.ViewModels
 {

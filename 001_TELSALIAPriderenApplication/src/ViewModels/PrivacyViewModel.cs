@@ -1,7 +1,6 @@
-using TELSALIA.Core.Forms.Forms;
 using TELSALIA.Core.Forms.ViewModels;
 using TELSALIA.Library.Classes;
-using VD.Library;
+using TELSALIA.Library;
 
 namespace TELSALIA.Prideren.Application.ViewModels {
 	/// <summary>

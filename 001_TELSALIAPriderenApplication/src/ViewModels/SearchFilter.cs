@@ -2,7 +2,7 @@ using TELSALIA.Library.Classes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VD.Library;
+using TELSALIA.Library;
 
 namespace TELSALIA.Prideren.Application.ViewModels {
 	/// <summary>

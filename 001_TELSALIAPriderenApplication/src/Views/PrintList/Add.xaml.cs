@@ -1,7 +1,7 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using VD.Locale;
+using SELTARIX.Locale;
 
 namespace TELSALIA.Prideren.Application.Views.PrintList
 {

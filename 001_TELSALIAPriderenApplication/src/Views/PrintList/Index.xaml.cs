@@ -24,7 +24,7 @@ namespace TELSALIA.Prideren.Application.Views.PrintList
 
 		void MenuItem_Clicked(object sender, EventArgs e)
 		{
-			(BindingContext as PrintListIndexViewModel).DeleteItemCommand.Execute ((sender as MenuItem).CommandParameter);
+			(BindingContext as PrintListIndexViewModel).DeleteItemCommand.Execute ((sender as Xamarin.Forms.MenuItem).CommandParameter);
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace TELSALIA.Library.Classes
 	/// <summary>
 	/// A list that is loaded page by page through LoadItems (search, pageIndex, pageSize).
 	/// </summary>
-	public class PaginatedCollection<T> : ObservableCollection<T>
+	public class PaginatedCollection<T> : ObservableCollection<T>, IPaginatedCollection
 	{
 		int pageIndex;
 		int totalPages;
