@@ -96,7 +96,7 @@ namespace TELSALIA.Prideren.Application.Controllers
 				// Template is optional; without one, TemplateAndFormat shows just the format name,
 				// otherwise "template, format".
 				model.Template = await Try(() => model.Entity.Template == null
-					? null : UnitOfWork.Templates.Get(model.Entity.Template.ID));
+					? Task.FromResult<Template>(null) : UnitOfWork.Templates.Get(model.Entity.Template.ID));
 				model.Format = await Try(() => UnitOfWork.Formats.Get(model.Entity.Format.ID));
 				model.TemplateAndFormat = model.Template != null
 					? string.Format("{0}, {1}", model.Template.Name, model.Format.Name)

@@ -80,6 +80,7 @@ namespace TELSALIA.Prideren.Application.Controllers
 			{
 				// The cache key is invalidated after every change to the print list, so the next
 				// Index load does not show stale entries.
+				model.Entity.Quantity = model.Quantity;
 				await UnitOfWork.Baskets.AddToPrintList(model.Entity);
 				Kernel.Get<Data.Prideren.Interfaces.IContext>().Invalidate("api/baskets/printlist");
 			}
@@ -110,6 +111,7 @@ namespace TELSALIA.Prideren.Application.Controllers
 		{
 			NavigationPage.SetHasBackButton(this.View, false);
 			model.BeginUpdate("Druck wird gestartet..");
+			model.Entity.Quantity = model.Quantity;
 			return await UnitOfWork.Baskets.PrintListPrintTemp(model.Entity);
 		}
 
