@@ -118,6 +118,21 @@ namespace TELSALIA.Phone
 		/// </summary>
 		public string Screen()
 		{
+			// The screen is drawn on the UI thread: work that drawing starts goes to the UI loop.
+			var previous = System.Threading.SynchronizationContext.Current;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(Loop);
+			try
+			{
+				return draw();
+			}
+			finally
+			{
+				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+			}
+		}
+
+		string draw()
+		{
 			controls.Clear();
 			lists.Clear();
 			cells.Clear();

@@ -38,6 +38,7 @@ namespace TELSALIA.Tests
 		{
 			var dll = Path.Combine(AppContext.BaseDirectory, "Server.dll");
 			process = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --urls {Endpoint}") { RedirectStandardOutput = true, UseShellExecute = false });
+			process.BeginOutputReadLine();
 			using (var client = new HttpClient())
 				for (var i = 0; i < 100; i++)
 				{
@@ -49,7 +50,7 @@ namespace TELSALIA.Tests
 		public void Stop()
 		{
 			process.Kill();
-			process.WaitForExit();
+			process.WaitForExit(5000);
 		}
 
 		/// <summary>
