@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("GS.Core.Forms")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Debug")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+af678013232224f66e232ec2ff3fbe0cbaa66d93")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+2aa2a6f3d7b041318352151786f6bc3b8336a643")]
 [assembly: System.Reflection.AssemblyProductAttribute("GS.Core.Forms")]
 [assembly: System.Reflection.AssemblyTitleAttribute("GS.Core.Forms")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]
