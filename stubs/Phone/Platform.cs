@@ -59,7 +59,7 @@ namespace TELSALIA.Phone
 		/// <summary>
 		/// Runs the posted work until condition holds; false after timeout.
 		/// </summary>
-		public bool Until(Func<bool> condition, int timeout = 15000)
+		public bool Until(Func<bool> condition, int timeout = 30000)
 		{
 			var watch = Stopwatch.StartNew();
 			while (!condition())

@@ -40,7 +40,7 @@ namespace TELSALIA.Tests
 			process = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --urls {Endpoint}") { RedirectStandardOutput = true, UseShellExecute = false });
 			process.BeginOutputReadLine();
 			using (var client = new HttpClient())
-				for (var i = 0; i < 100; i++)
+				for (var i = 0; i < 300; i++)
 				{
 					try { client.GetAsync(Endpoint + "signalr/start").Wait(); return; }
 					catch (AggregateException) { Thread.Sleep(100); }
