@@ -72,7 +72,8 @@ namespace TELSALIA.Tests
 
 		public CoreTests()
 		{
-			ViewEngine.Resolvers.Insert(0, resolver);
+			ViewEngine.Resolvers.Clear();
+			ViewEngine.Resolvers.Add(resolver);
 			phone.Start(() => new CoreApp());
 		}
 

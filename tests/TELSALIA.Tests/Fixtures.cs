@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Plugin.Settings;
+using TELSALIA.Core.Forms.Classes;
 using TELSALIA.Data.Prideren;
 using TELSALIA.Phone;
 using Xunit;
@@ -90,6 +91,8 @@ namespace TELSALIA.Tests
 		public void Restart()
 		{
 			Phone?.Dispose();
+			// A phone starts the app in a new process: no views resolved by an app before.
+			ViewEngine.Resolvers.Clear();
 			Phone = new Phone.Phone();
 			Phone.Start(() => new TELSALIA.Prideren.Application.App(480, 480, new PhoneModule()));
 		}
