@@ -64,13 +64,16 @@ namespace TELSALIA.Phone
 		{
 			get
 			{
-				if (App == null) return null;
-				var modal = App.MainPage?.Navigation.ModalStack.LastOrDefault();
-				if (modal != null) return Active(modal);
-				if (App.MainPage is MasterDetailPage menu && menu.IsPresented) return menu.Master;
-				return Active(App.MainPage);
+				if (App?.MainPage == null) return null;
+				if (App.MainPage.Navigation.ModalStack.Count == 0 && App.MainPage is MasterDetailPage menu && menu.IsPresented) return menu.Master;
+				return Front;
 			}
 		}
+
+		/// <summary>
+		/// The page in front, leaving the menu aside: a modal page on top, else the main page's current page.
+		/// </summary>
+		Page Front { get { return Active(App.MainPage.Navigation.ModalStack.LastOrDefault() ?? App.MainPage); } }
 
 		static Page Active(Page page)
 		{
@@ -95,8 +98,7 @@ namespace TELSALIA.Phone
 		{
 			if (App?.MainPage == null) return;
 			foreach (var page in pages(App.MainPage).Concat(App.MainPage.Navigation.ModalStack.SelectMany(pages))) page.IsPlatformEnabled = true;
-			var menu = App.MainPage.Navigation.ModalStack.LastOrDefault() ?? App.MainPage;
-			var current = Active(menu);
+			var current = Front;
 			if (current == shown) return;
 			var left = shown;
 			shown = current;

@@ -24,7 +24,7 @@ namespace TELSALIA.Phone
 	{
 		readonly BlockingCollection<(SendOrPostCallback, object)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
 
-		public Thread Thread { get; set; } = Thread.CurrentThread;
+		public Thread Thread { get; } = Thread.CurrentThread;
 
 		/// <summary>
 		/// Runs after each piece of work, such as the phone's check of which page is shown.

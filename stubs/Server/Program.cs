@@ -7,7 +7,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
@@ -26,7 +25,6 @@ long nextItem = 0;
 var builder = WebApplication.CreateBuilder(args);
 var app = builder.Build();
 var hub = new SignalR();
-var json = new JsonSerializerOptions();
 
 JsonNode byId(JsonArray items, long id) => items.FirstOrDefault(m => (long)m["id"] == id);
 string name(JsonArray items, JsonNode id) => id == null ? null : (string)byId(items, (long)id)?["name"];
@@ -56,7 +54,7 @@ IResult page(IEnumerable<JsonObject> items, HttpRequest request)
 	int.TryParse(request.Query["pageIndex"], out var index);
 	if (!int.TryParse(request.Query["pageSize"], out var size) || size < 1) size = 10;
 	var items2 = new JsonArray(list.Skip(index * size).Take(size).Select(m => (JsonNode)m.DeepClone()).ToArray());
-	return Results.Json(new JsonObject { ["PageIndex"] = index, ["PageSize"] = size, ["TotalCount"] = list.Count, ["TotalPages"] = (list.Count + size - 1) / size, ["Items"] = items2 }, json);
+	return Results.Json(new JsonObject { ["PageIndex"] = index, ["PageSize"] = size, ["TotalCount"] = list.Count, ["TotalPages"] = (list.Count + size - 1) / size, ["Items"] = items2 });
 }
 
 app.MapPost("/api/account/login", async (HttpRequest request) =>

@@ -111,6 +111,15 @@ namespace TELSALIA.Tests
 			return calls;
 		}
 
+		/// <summary>
+		/// The result document at the address that Done names.
+		/// </summary>
+		static Task<string> printed(List<string> calls)
+		{
+			var address = System.Text.RegularExpressions.Regex.Match(calls.Single(m => m.StartsWith("Done")), "window.location='(.+)'").Groups[1].Value;
+			return new HttpClient().GetStringAsync(address);
+		}
+
 		[Fact]
 		public async Task PrintJobsReportProgressOverSignalR()
 		{
@@ -121,13 +130,11 @@ namespace TELSALIA.Tests
 			var calls = await run(await work.Baskets.PrintListPrintTemp(signage));
 			Assert.StartsWith("Progress Drucke Rose New Dawn 0", calls[0]);
 			Assert.Equal("Finished False", calls.Last());
-			var address = System.Text.RegularExpressions.Regex.Match(calls.Single(m => m.StartsWith("Done")), "window.location='(.+)'").Groups[1].Value;
-			Assert.Contains("2 x Rose New Dawn (A6)", await new HttpClient().GetStringAsync(address));
+			Assert.Contains("2 x Rose New Dawn (A6)", await printed(calls));
 
 			await work.Baskets.AddToPrintList(signage);
 			calls = await run(await work.Baskets.PrintListPrint(new PrintSettings(true, false)));
-			address = System.Text.RegularExpressions.Regex.Match(calls.Single(m => m.StartsWith("Done")), "window.location='(.+)'").Groups[1].Value;
-			Assert.Contains("DIN A4: nein", await new HttpClient().GetStringAsync(address));
+			Assert.Contains("DIN A4: nein", await printed(calls));
 			await work.Baskets.PrintListClear();
 			Assert.StartsWith("Error", (await run(await work.Baskets.PrintListPrint(new PrintSettings(true, true))))[0]);
 		}

@@ -110,13 +110,13 @@ namespace TELSALIA.Tests
 		{
 			using (var app = marketing())
 			{
-				var work = server.LoggedIn();
+				string printed() => new System.Net.Http.HttpClient().GetStringAsync(app.Phone.Services.OpenedUris.Last()).Result;
 				app.Tap("Willkommen", "Eingangsschild");
 				app.Tap("printer30x30", "A4 drucken");
 				app.Tap("switch: off");
 				app.Tap("toolbar: Drucken", "Pflanzen");
 				Assert.Contains("/results/", app.Phone.Services.OpenedUris.Last().ToString());
-				Assert.Contains("1 x Willkommen (A4)", new System.Net.Http.HttpClient().GetStringAsync(app.Phone.Services.OpenedUris.Last()).Result);
+				Assert.Contains("1 x Willkommen (A4)", printed());
 
 				app.Tap("Willkommen", "Eingangsschild");
 				app.Tap("printlist30x30", "A4 zu Druckliste hinzufügen");
@@ -125,7 +125,7 @@ namespace TELSALIA.Tests
 				app.Tap("printer30x30", "1 Stück");
 				app.Tap("printer30x30", "Gleiche Formate");
 				app.Tap("toolbar: Drucken", "Pflanzen");
-				Assert.Contains("DIN A4: ja", new System.Net.Http.HttpClient().GetStringAsync(app.Phone.Services.OpenedUris.Last()).Result);
+				Assert.Contains("DIN A4: ja", printed());
 			}
 		}
 
