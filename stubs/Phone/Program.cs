@@ -1,5 +1,5 @@
-// Stand-in for the phone: starts the app against the server given by --endpoint, prints its screen
-// as text and takes taps as typed lines (see README.md).
+// Stand-in for the phone: starts the app against the server given by --endpoint (or, with --app core,
+// the core's template app), prints its screen as text and takes taps as typed lines (see README.md).
 using System;
 using System.Linq;
 using Plugin.Settings;
@@ -15,7 +15,8 @@ namespace TELSALIA.Phone
 			using (var phone = new Phone())
 			{
 				phone.Services.UriOpened = uri => Console.WriteLine("-> opens " + uri);
-				phone.Start(() => new TELSALIA.Prideren.Application.App(480, 480, new PhoneModule()));
+				if (args.SkipWhile(m => m != "--app").Skip(1).FirstOrDefault() == "core") phone.Start(() => new GS_Core.Forms.Std.App());
+				else phone.Start(() => new TELSALIA.Prideren.Application.App(480, 480, new PhoneModule()));
 				do
 				{
 					phone.Loop.Settle();
