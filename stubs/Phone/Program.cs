@@ -10,12 +10,13 @@ namespace TELSALIA.Phone
 	{
 		public static void Main(string[] args)
 		{
-			var endpoint = args.SkipWhile(m => m != "--endpoint").Skip(1).FirstOrDefault();
+			string Option(string name) => args.SkipWhile(m => m != name).Skip(1).FirstOrDefault();
+			var endpoint = Option("--endpoint");
 			if (endpoint != null) CrossSettings.Current.AddOrUpdateValue("Endpoint", endpoint);
 			using (var phone = new Phone())
 			{
 				phone.Services.UriOpened = uri => Console.WriteLine("-> opens " + uri);
-				if (args.SkipWhile(m => m != "--app").Skip(1).FirstOrDefault() == "core") phone.Start(() => new GS_Core.Forms.Std.App());
+				if (Option("--app") == "core") phone.Start(() => new GS_Core.Forms.Std.App());
 				else phone.Start(() => new TELSALIA.Prideren.Application.App(480, 480, new PhoneModule()));
 				do
 				{
