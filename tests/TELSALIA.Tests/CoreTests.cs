@@ -126,6 +126,10 @@ namespace TELSALIA.Tests
 			Assert.Equal("Exception", phone.Visible.Resources["action"]);
 			phone.Run(() => ((ExceptionViewModel)phone.Visible.BindingContext).RetryCommand.Execute(null));
 			Assert.Equal(7, value.Result);
+
+			phone.Run(() => controller.Navigation.WaitForModalPage<ErrorController>(m => m.Exception(new InvalidOperationException("kaputt"))));
+			phone.Run(() => ((ExceptionViewModel)phone.Visible.BindingContext).AbortCommand.Execute(null));
+			Assert.Empty(phone.App.MainPage.Navigation.ModalStack);
 		}
 
 		[Fact]
@@ -145,6 +149,17 @@ namespace TELSALIA.Tests
 			var alert = (Xamarin.Forms.Internals.AlertArguments)phone.Alert;
 			Assert.Equal("Fehler", alert.Title);
 			Assert.Equal("kaputt", alert.Message);
+			phone.Do("1");
+
+			var runs = 0;
+			Task<int> value = null;
+			phone.Run(() => value = controller.Try<int>(() => { runs++; throw new InvalidOperationException("kaputt"); }));
+			phone.Do("1");
+			Assert.True(value.IsCompleted);
+			Assert.Equal(1, runs);
+
+			phone.Run(() => controller.TryAndIgnore(() => throw new InvalidOperationException("Token invalid"), 0));
+			Assert.Equal("Token invalid", ((Xamarin.Forms.Internals.AlertArguments)phone.Alert).Message);
 		}
 
 		[Fact]

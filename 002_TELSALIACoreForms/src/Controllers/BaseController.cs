@@ -50,10 +50,13 @@ namespace TELSALIA.Core.Forms.Controllers
 		/// </summary>
 		public virtual void OnDisappearing()
 		{
-			// These are cleared whichever controller disappears, so they can be null while another
-			// page is still shown.
-			CurrentPage = null;
-			CurrentController = null;
+			// These are cleared only when this controller is still the current one, so a page that
+			// appeared before this one disappeared stays current.
+			if (CurrentController == this)
+			{
+				CurrentPage = null;
+				CurrentController = null;
+			}
 			if (Disappearing != null) Disappearing(this, new EventArgs());
 		}
 
@@ -312,13 +315,12 @@ namespace TELSALIA.Core.Forms.Controllers
 				catch (Exception e)
 				{
 					var throwException = false;
-					throwException = true;
 					if (retryCount++ > retries) throwException = true;
 					if (throwException)
 					{
-						// An invalid-token message first shows a token error page and then the
-						// general error page, both with the same abort signal.
-						if (e.Message.Contains("Token invalid")) await Navigation.WaitForModalPage<ErrorController>(m => m.Exception(new WrongTokenException(), abortSignal));
+						// With navigation, an invalid-token message first shows a token error page
+						// and then the general error page, both with the same abort signal.
+						if (navigation != null && e.Message.Contains("Token invalid")) await Navigation.WaitForModalPage<ErrorController>(m => m.Exception(new WrongTokenException(), abortSignal));
 						// Connection errors are shown to the user but not sent as crash reports.
 						if (!(e is NotConnectedException)) Analytics.SendCrashReport(e);
 						if (navigation == null)
@@ -369,8 +371,8 @@ namespace TELSALIA.Core.Forms.Controllers
 		/// <param name="action"></param>
 		public async Task<T> Try<T>(Func<Task<T>> action)
 		{
-			// Without navigation, the alert does not end this loop, so the action runs again after
-			// each alert. Only the abort signal stops it, and in that case default(T) is returned.
+			// Without navigation, the alert sets the abort signal, so the loop ends after one alert.
+			// When the abort signal is set, default(T) is returned.
 			Signal abortSignal = new Signal();
 			do
 			{
@@ -384,6 +386,7 @@ namespace TELSALIA.Core.Forms.Controllers
 					if (navigation == null)
 					{
 						await DisplayAlert("Fehler", e.Message, "OK");
+						abortSignal.Set();
 					}
 					else await Navigation.WaitForModalPage<ErrorController>(m => m.Exception(e, abortSignal));
 				}
@@ -415,6 +418,7 @@ namespace TELSALIA.Core.Forms.Controllers
 					{
 						await DisplayAlert("Fehler", e.Message, "OK");
 						finished = true;
+						abortSignal.Set();
 					}
 					else
 					{
@@ -423,8 +427,8 @@ namespace TELSALIA.Core.Forms.Controllers
 				}
 			}
 			while (!finished && !abortSignal.IsSet);
-			// This returns false only when the user aborted; a failure shown in the
-			// navigation-less alert still returns true.
+			// This returns false when the user aborted or when the failure was shown in the
+			// navigation-less alert.
 			return !abortSignal.IsSet;
 		}
 

@@ -33,9 +33,8 @@ namespace TELSALIA.Core.Forms.Controllers
 			// Retry only closes the modal page; the caller decides whether to run the action
 			// again.
 			vm.RetryCommand = new Command(async m => await Navigation.PopModalAsync());
-			// Assumes an abort signal was passed; with the default null this throws when cancel is
-			// used.
-			vm.AbortCommand = new Command(async m => { abortSignal.Set(); await Navigation.PopModalAsync(); } );
+			// Without an abort signal (the default null), cancel only closes the modal page.
+			vm.AbortCommand = new Command(async m => { abortSignal?.Set(); await Navigation.PopModalAsync(); } );
 			vm.LogoutCommand = new Command(m => { app.Logout(); });
 			vm.CanLogout = app != null;
 

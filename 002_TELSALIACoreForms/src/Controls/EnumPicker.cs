@@ -57,6 +57,7 @@ namespace TELSALIA.Core.Forms.Controls
             // Every value of that enum type is listed by description, including values absent from
             // the source.
             var Items = Enum.GetValues(itemsADD).Cast<Enum>().Select(item=>Enums.GetDescription(item));
+            picker.Items.Clear();
             foreach (var item in Items)
                 picker.Items.Add(item);
             // Default must be an Enum. If its description is not listed, IndexOf gives -1 and
