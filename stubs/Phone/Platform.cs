@@ -77,12 +77,12 @@ namespace TELSALIA.Phone
 			try
 			{
 				work.Item1(work.Item2);
+				AfterWork?.Invoke();
 			}
 			finally
 			{
 				SetSynchronizationContext(previous);
 			}
-			AfterWork?.Invoke();
 		}
 	}
 
