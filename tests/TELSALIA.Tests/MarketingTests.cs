@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using Plugin.Media;
+using TELSALIA.Core.Forms.Controllers;
 using Xunit;
 
 namespace TELSALIA.Tests
@@ -37,6 +38,8 @@ namespace TELSALIA.Tests
 				Assert.DoesNotContain("Bitte hier zahlen", app.Screen);
 				app.Tap("search:", "Rose Gloria Dei", "rose");
 				Assert.DoesNotContain("Pflanzen", app.Screen);
+				app.Tap("search:", "Gutscheine", "e");
+				app.Do("more 1", "Bitte hier zahlen");
 				app.Tap("search:", null, "");
 				app.Tap("Pflanzen", "Kräuter");
 				Assert.Equal("Pflanzen", app.Title);
@@ -98,6 +101,13 @@ namespace TELSALIA.Tests
 				Assert.Contains("Öffnungszeiten | A4", app.Screen);
 				app.Tap("Öffnungszeiten |", "Mo bis Sa");
 				app.Do("back", "2 Stück");
+				var work = ((TELSALIA.Prideren.Application.App)app.Phone.App).Kernel.Get<TELSALIA.Data.Prideren.Interfaces.IUnitOfWork>();
+				var token = work.Token;
+				work.Token = "abgelaufen";
+				app.Tap("trash30x30", "!! Bestätigung");
+				app.Do("1", "Bei der Aktion ist ein Fehler aufgetreten");
+				app.Tap("Abbrechen", "2 Stück");
+				work.Token = token;
 				app.Do("hold 4 1");
 				app.Phone.Loop.Until(() => !app.Screen.Contains("2 Stück"));
 				app.Tap("trash30x30", "!! Information");
@@ -111,6 +121,9 @@ namespace TELSALIA.Tests
 			using (var app = marketing())
 			{
 				string printed() => new System.Net.Http.HttpClient().GetStringAsync(app.Phone.Services.OpenedUris.Last()).Result;
+				var offLoop = 0;
+				ViewCreatedHandler progress = (s, e) => (e.Model as System.ComponentModel.INotifyPropertyChanged).PropertyChanged += (m, a) => offLoop += System.Threading.Thread.CurrentThread == app.Phone.Loop.Thread ? 0 : 1;
+				BaseController.ViewCreated += progress;
 				app.Tap("Willkommen", "Eingangsschild");
 				app.Tap("printer30x30", "A4 drucken");
 				app.Tap("switch: off");
@@ -126,6 +139,8 @@ namespace TELSALIA.Tests
 				app.Tap("printer30x30", "Gleiche Formate");
 				app.Tap("toolbar: Drucken", "Pflanzen");
 				Assert.Contains("DIN A4: ja", printed());
+				BaseController.ViewCreated -= progress;
+				Assert.Equal(0, offLoop);
 			}
 		}
 

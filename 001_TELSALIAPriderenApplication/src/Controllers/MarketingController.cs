@@ -42,6 +42,8 @@ namespace TELSALIA.Prideren.Application.Controllers
 							search, pageIndex, pageSize, "createdon desc");
 
 						result.Items.AddRange(models.Items);
+						result.TotalCount = models.TotalCount;
+						result.TotalPages = models.TotalPages;
 					}
 					else
 					{

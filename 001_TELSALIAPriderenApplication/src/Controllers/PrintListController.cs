@@ -129,19 +129,24 @@ namespace TELSALIA.Prideren.Application.Controllers
 			HubConnection hubConnection = new HubConnection(UnitOfWork.Endpoint);
 			var proxy = hubConnection.CreateHubProxy(progressHubInfo.Proxy);
 
-			// Hub callbacks run off the UI thread. The alert is marshalled to the main thread
-			// here, while EndUpdate and the progress properties are set directly from the
-			// callback.
+			// Hub callbacks run off the UI thread, so EndUpdate, the alert and the progress
+			// properties are all set on the main thread. Error and Finished end the run and stop
+			// the connection.
 			proxy.On<string>("Error", (error) =>
 			{
-				model.EndUpdate();
-				Device.BeginInvokeOnMainThread(() => DisplayAlert("Fehler", error, "OK"));
+				hubConnection.Stop();
+				Device.BeginInvokeOnMainThread(() =>
+				{
+					model.EndUpdate();
+					DisplayAlert("Fehler", error, "OK");
+				});
 			});
 
 			// Navigation goes back to the marketing index whether or not the job was aborted. The
 			// back button that print and progress turned off is turned on again first.
 			proxy.On<bool>("Finished", (aborted) =>
 			{
+				hubConnection.Stop();
 				Device.BeginInvokeOnMainThread(() =>
 				{
 					NavigationPage.SetHasBackButton(this.View, true);
@@ -172,11 +177,14 @@ namespace TELSALIA.Prideren.Application.Controllers
 
 			proxy.On<string, double>("Progress", (status, percent) =>
 			{
-				model.ProgressBar = true;
-				model.Status = status;
-				// Percent arrives on a 0–100 scale and the progress bar takes 0–1, so 45 becomes
-				// 0.45. The parentheses don't force double division; percent is already a double.
-				model.Progress = (percent) / 100;
+				Device.BeginInvokeOnMainThread(() =>
+				{
+					model.ProgressBar = true;
+					model.Status = status;
+					// Percent arrives on a 0–100 scale and the progress bar takes 0–1, so 45 becomes
+					// 0.45. The parentheses don't force double division; percent is already a double.
+					model.Progress = (percent) / 100;
+				});
 			});
 
 			// Every handler is registered before Start and Invoke. Messages pushed right after the
@@ -217,9 +225,7 @@ namespace TELSALIA.Prideren.Application.Controllers
 
 		public Page Print(long id)
 		{
-			// This event name is the same one Add uses, so print views are counted under
-			// PrintList.Add.
-			Analytics.TrackEvent("PrintList.Add", new Dictionary<string, string> { { "id", id.ToString() } });
+			Analytics.TrackEvent("PrintList.Print", new Dictionary<string, string> { { "id", id.ToString() } });
 			var model = Kernel.Get<PrintListPrintViewModel>();
 			model.PrintCommand = new Command(async (item) =>
 			{
@@ -273,12 +279,15 @@ namespace TELSALIA.Prideren.Application.Controllers
 				}
 				else
 				{
-					using (model.BeginUpdate("Leeren"))
+					await TryOrAbort(async () =>
 					{
-						await UnitOfWork.Baskets.PrintListClear();
-						Kernel.Get<Data.Prideren.Interfaces.IContext>().Invalidate("api/baskets/printlist");
-						model.Entities.Clear();
-					}
+						using (model.BeginUpdate("Leeren"))
+						{
+							await UnitOfWork.Baskets.PrintListClear();
+							Kernel.Get<Data.Prideren.Interfaces.IContext>().Invalidate("api/baskets/printlist");
+							model.Entities.Clear();
+						}
+					});
 				}
 			});
 			model.DeleteItemCommand = new Command(async (item) => await TryOrAbort(() => removeFromPrintList(model, item as BasketItem)));
