@@ -130,7 +130,7 @@ namespace TELSALIA.Tests
 
 				app.Do("menu");
 				app.Tap("Marketing", "Pflanzen");
-				app.Phone.Run(() => ((TELSALIA.Prideren.Application.App)app.Phone.App).Kernel.Get<TELSALIA.Data.Prideren.Interfaces.IUnitOfWork>().Token = "abgelaufen");
+				app.Phone.Run(() => app.UnitOfWork.Token = "abgelaufen");
 				app.Tap("Pflanzen", "Bei der Aktion ist ein Fehler aufgetreten");
 				Assert.IsType<TELSALIA.Prideren.Application.Views.Error.Exception>(app.Phone.Visible);
 				app.Tap("Abbrechen", "Marketing");

@@ -88,6 +88,11 @@ namespace TELSALIA.Tests
 
 		public Phone.Phone Phone { get; private set; }
 
+		/// <summary>
+		/// The unit of work that the running app holds, to change its token.
+		/// </summary>
+		public TELSALIA.Data.Prideren.Interfaces.IUnitOfWork UnitOfWork { get { return ((TELSALIA.Prideren.Application.App)Phone.App).Kernel.Get<TELSALIA.Data.Prideren.Interfaces.IUnitOfWork>(); } }
+
 		public void Restart()
 		{
 			Phone?.Dispose();

@@ -101,13 +101,12 @@ namespace TELSALIA.Tests
 				Assert.Contains("Öffnungszeiten | A4", app.Screen);
 				app.Tap("Öffnungszeiten |", "Mo bis Sa");
 				app.Do("back", "2 Stück");
-				var work = ((TELSALIA.Prideren.Application.App)app.Phone.App).Kernel.Get<TELSALIA.Data.Prideren.Interfaces.IUnitOfWork>();
-				var token = work.Token;
-				work.Token = "abgelaufen";
+				var token = app.UnitOfWork.Token;
+				app.Phone.Run(() => app.UnitOfWork.Token = "abgelaufen");
 				app.Tap("trash30x30", "!! Bestätigung");
 				app.Do("1", "Bei der Aktion ist ein Fehler aufgetreten");
 				app.Tap("Abbrechen", "2 Stück");
-				work.Token = token;
+				app.Phone.Run(() => app.UnitOfWork.Token = token);
 				app.Do("hold 4 1");
 				app.Phone.Loop.Until(() => !app.Screen.Contains("2 Stück"));
 				app.Tap("trash30x30", "!! Information");
