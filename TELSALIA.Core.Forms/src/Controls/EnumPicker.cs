@@ -25,20 +25,20 @@ namespace TELSALIA.Core.Forms.Controls
                     }
                 });
         }
-        public static readonly BindableProperty enumSourceProperty = BindableProperty.Create("EnumSource", typeof(IList<object>), typeof(EnumPicker), null, BindingMode.TwoWay, propertyChanged: OnEnumSourcePropertyChanged);
-        public static readonly BindableProperty defaultProperty = BindableProperty.Create("Default", typeof(object), typeof(EnumPicker), null, BindingMode.TwoWay);
+        public static readonly BindableProperty EnumSourceProperty = BindableProperty.Create("EnumSource", typeof(IList<object>), typeof(EnumPicker), null, BindingMode.TwoWay, propertyChanged: OnEnumSourcePropertyChanged);
+        public static readonly BindableProperty DefaultProperty = BindableProperty.Create("Default", typeof(object), typeof(EnumPicker), null, BindingMode.TwoWay);
         public static readonly BindableProperty EnumSelectedProperty = BindableProperty.Create("EnumSelected", typeof(object), typeof(EnumPicker), null, BindingMode.TwoWay);
 
         public IList<object> EnumSource
         {
-            get { return (IList<object>)GetValue(enumSourceProperty); }
-            set { SetValue(enumSourceProperty, value); }
+            get { return (IList<object>)GetValue(EnumSourceProperty); }
+            set { SetValue(EnumSourceProperty, value); }
         }
 
         public object Default
         {
-            get { return GetValue(defaultProperty); ; }
-            set { SetValue(defaultProperty, value); }
+            get { return GetValue(DefaultProperty); }
+            set { SetValue(DefaultProperty, value); }
         }
 
         public object EnumSelected
@@ -53,16 +53,16 @@ namespace TELSALIA.Core.Forms.Controls
             if (picker == null) return;
             if (newValue == null) return;
             // The source must be a non-empty List<object>. Only its first element's type is read.
-            var itemsADD = ((List<object>)newValue).First().GetType();
+            var enumType = ((List<object>)newValue).First().GetType();
             // Every value of that enum type is listed by description, including values absent from
             // the source.
-            var Items = Enum.GetValues(itemsADD).Cast<Enum>().Select(item=>Enums.GetDescription(item));
+            var descriptions = Enum.GetValues(enumType).Cast<Enum>().Select(item=>Enums.GetDescription(item));
             picker.Items.Clear();
-            foreach (var item in Items)
+            foreach (var item in descriptions)
                 picker.Items.Add(item);
             // Default must be an Enum. If its description is not listed, IndexOf gives -1 and
             // nothing is preselected.
-            picker.SelectedIndex = picker.Items.IndexOf(Enums.GetDescription(((Enum)picker.Default)));            
+            picker.SelectedIndex = picker.Items.IndexOf(Enums.GetDescription((Enum)picker.Default));            
          }
     }
 }
