@@ -73,7 +73,7 @@ namespace TELSALIA.Core.Forms.Controllers
 		/// <summary>
 		/// Contains the navigation service 
 		/// </summary>
-		public INavigationService Navigation { get { if (navigation != null) return navigation; return null; } set { navigation = value; } }
+		public INavigationService Navigation { get { return navigation; } set { navigation = value; } }
 
 		/// <summary>
 		/// Contains the analytics service
@@ -314,9 +314,7 @@ namespace TELSALIA.Core.Forms.Controllers
 				}
 				catch (Exception e)
 				{
-					var throwException = false;
-					if (retryCount++ > retries) throwException = true;
-					if (throwException)
+					if (retryCount++ > retries)
 					{
 						// With navigation, an invalid-token message first shows a token error page
 						// and then the general error page, both with the same abort signal.

@@ -61,7 +61,7 @@ namespace TELSALIA.Core.Forms.Controllers
 				{
 					// An HTTP failure counts as a connection problem unless its message names a
 					// server error.
-					if (!(e as System.Net.Http.HttpRequestException).Message.Contains("Server Error"))
+					if (!e.Message.Contains("Server Error"))
 						type = "Connection";
 				}
 
