@@ -38,12 +38,12 @@ namespace TELSALIA.Prideren.Application.Controllers
 
 					if (!string.IsNullOrEmpty(search))
 					{
-						var models = await signagesRepository.FindAll(
+						var signages = await signagesRepository.FindAll(
 							search, pageIndex, pageSize, "createdon desc");
 
-						result.Items.AddRange(models.Items);
-						result.TotalCount = models.TotalCount;
-						result.TotalPages = models.TotalPages;
+						result.Items.AddRange(signages.Items);
+						result.TotalCount = signages.TotalCount;
+						result.TotalPages = signages.TotalPages;
 					}
 					else
 					{
@@ -51,19 +51,19 @@ namespace TELSALIA.Prideren.Application.Controllers
 						// later pages hold signages only.
 						if (pageIndex == 0)
 						{
-							var models = await foldersRepository.FindAll(folderId, search, 0, 999, "name");
+							var folders = await foldersRepository.FindAll(folderId, search, 0, 999, "name");
 
-							result.Items.AddRange(models.Items);
+							result.Items.AddRange(folders.Items);
 						}
 
-						var models2 = await signagesRepository.FindAll(
+						var signages = await signagesRepository.FindAll(
 							folderId, search, pageIndex, pageSize, "createdon desc");
 
-						result.Items.AddRange(models2.Items);
+						result.Items.AddRange(signages.Items);
 						// Paging totals come from the signage query alone, so the folders on page
 						// 0 are not counted in TotalCount or TotalPages.
-						result.TotalCount = models2.TotalCount;
-						result.TotalPages = models2.TotalPages;
+						result.TotalCount = signages.TotalCount;
+						result.TotalPages = signages.TotalPages;
 					}
 
 					return result;

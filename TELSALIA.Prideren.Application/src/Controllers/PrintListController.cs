@@ -161,16 +161,16 @@ namespace TELSALIA.Prideren.Application.Controllers
 					// The Done payload is searched for script fragments. The target URL is taken
 					// from the first capture group and opened in the system browser. Each pattern
 					// is checked on its own, so a payload matching both opens two URIs.
-					var reg = new Regex("window.location='(.+)'");
-					if (reg.IsMatch(data))
+					var locationRegex = new Regex("window.location='(.+)'");
+					if (locationRegex.IsMatch(data))
 					{
-						Device.OpenUri(new Uri(reg.Match(data).Groups[1].Value));
+						Device.OpenUri(new Uri(locationRegex.Match(data).Groups[1].Value));
 					}
 
-					var reg2 = new Regex(@"window.open\('(.+)'\);");
-					if (reg2.IsMatch(data))
+					var openRegex = new Regex(@"window.open\('(.+)'\);");
+					if (openRegex.IsMatch(data))
 					{
-						Device.OpenUri(new Uri(reg2.Match(data).Groups[1].Value));
+						Device.OpenUri(new Uri(openRegex.Match(data).Groups[1].Value));
 					}
 				});
 			});
@@ -182,8 +182,8 @@ namespace TELSALIA.Prideren.Application.Controllers
 					model.ProgressBar = true;
 					model.Status = status;
 					// Percent arrives on a 0–100 scale and the progress bar takes 0–1, so 45 becomes
-					// 0.45. The parentheses don't force double division; percent is already a double.
-					model.Progress = (percent) / 100;
+					// 0.45.
+					model.Progress = percent / 100;
 				});
 			});
 
