@@ -103,7 +103,7 @@ namespace TELSALIA.Prideren.Application.Controllers
                 {
                     // Reached only when a field was empty, so at least one error exists and
                     // First() has an element.
-                    await this.DisplayAlert("Anmelden", model.ModelState.Errors.Select(m => m.Value).Select(m=>m).First(), "OK");
+                    await this.DisplayAlert("Anmelden", model.ModelState.Errors.Select(m => m.Value).First(), "OK");
                 }
             });
             return base.Page(model, "Login", "Anmeldung");

@@ -43,7 +43,7 @@ namespace TELSALIA.Prideren.Application.Views.Home
     {
       if ((BindingContext as HomeIndexViewModel).RefreshCommand != null)
       {
-        (BindingContext as HomeIndexViewModel).RefreshCommand.Execute((ListView)listView);
+        (BindingContext as HomeIndexViewModel).RefreshCommand.Execute(listView);
       }
     }
   }

@@ -9,7 +9,7 @@ namespace TELSALIA.Prideren.Application.Views.MainMenu {
         
         private void listView_ItemSelected(object sender, global::Xamarin.Forms.SelectedItemChangedEventArgs e) {
             // Skips the null selection raised when the selection is cleared below.
-            if ((e.SelectedItem == null)) {
+            if (e.SelectedItem == null) {
                 return;
             }
             (e.SelectedItem as global::TELSALIA.Prideren.Application.ViewModels.MenuItem).Command.Execute(null);
